@@ -15,13 +15,18 @@ namespace FiveLineDefence.Resources
     static class DataFile
     {
         /// <summary>
+        /// The lines of Monsters.txt, read on first use.
+        /// </summary>
+        private static List<string> _Monsters;
+
+        /// <summary>
         /// The ten numbers on line <paramref name="monsterIndex"/> of Monsters.txt: frame width,
         /// frame height, frames per row, button ratio, hitbox trim, range, health, damage, seconds
         /// between attacks and cost.
         /// </summary>
         public static float[] GetMonsterInfos(int monsterIndex)
         {
-            string line = ReadLines("Monsters.txt")[monsterIndex - 1];
+            string line = (_Monsters ??= ReadLines("Monsters.txt"))[monsterIndex - 1];
             return Array.ConvertAll(Split(line), value => float.Parse(value, CultureInfo.InvariantCulture));
         }
 
