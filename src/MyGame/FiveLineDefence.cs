@@ -24,6 +24,10 @@ namespace FiveLineDefence.MyGame
 
         private GraphicsDeviceManager _Graphics;
         private SpriteBatch _SpriteBatch;
+        /// <summary>
+        /// Whether Escape was down on the last update, so holding it resets once.
+        /// </summary>
+        private bool _Escape;
 
         public FiveLineDefence()
         {
@@ -48,10 +52,12 @@ namespace FiveLineDefence.MyGame
         protected override void Update(GameTime gameTime)
         {
             // Escape leaves the level for the Start screen.
-            if (Keyboard.GetState().IsKeyDown(Keys.Escape))
+            bool escape = Keyboard.GetState().IsKeyDown(Keys.Escape);
+            if (escape && !_Escape)
             {
                 LevelManager.Reset();
             }
+            _Escape = escape;
             LevelManager.Update(gameTime);
             base.Update(gameTime);
         }
