@@ -221,6 +221,7 @@ namespace FiveLineDefence.Level
                     _Dead.Add(m1);
                     _DeadTimer.Add(0.95f);
                     _TeamOne.Remove(m1);
+                    i--;
                 }
                 m1.Update(gameTime);
             }
@@ -301,6 +302,7 @@ namespace FiveLineDefence.Level
                     _Dead.Add(m1);
                     _DeadTimer.Add(0.95f);
                     _TeamTwo.Remove(m1);
+                    i--;
                 }
                 m1.Update(gameTime);
             }
@@ -312,6 +314,7 @@ namespace FiveLineDefence.Level
                 {
                     _Dead.RemoveAt(i);
                     _DeadTimer.RemoveAt(i);
+                    i--;
                 }
                 else
                 {
