@@ -84,7 +84,7 @@ namespace FiveLineDefence.Graphics
             StatChange = true;
             Selected = true;
             _Color = Color.Red;
-            ResourceLoader.GetAudio("Click", "UI/").CreateInstance().Play();
+            ResourceLoader.GetAudio("Click", "UI/").Play();
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace FiveLineDefence.Graphics
                         _Rectangle.Y -= 5;
                         _Rectangle.Width += 10;
                         _Rectangle.Height += 10;
-                        ResourceLoader.GetAudio("Hover", "UI/").CreateInstance().Play();
+                        ResourceLoader.GetAudio("Hover", "UI/").Play();
                     }
                 }
                 else

@@ -122,12 +122,12 @@ namespace FiveLineDefence.Level
             _Togglehits++;
             if(_Togglehits > 4)
             {
-                ResourceLoader.GetAudio("Grunt", "Game/").CreateInstance().Play();
+                ResourceLoader.GetAudio("Grunt", "Game/").Play();
                 _Togglehits = 0;
             }
             else if(_Togglehits > 1)
             {
-                ResourceLoader.GetAudio("Hit", "Game/").CreateInstance().Play();
+                ResourceLoader.GetAudio("Hit", "Game/").Play();
             }
         }
 

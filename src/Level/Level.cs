@@ -254,7 +254,7 @@ namespace FiveLineDefence.Level
                                 if (_LanePause == 0)
                                 {
                                     _LanePause += gameTime.ElapsedGameTime.TotalSeconds;
-                                    ResourceLoader.GetAudio("Click", "UI/").CreateInstance().Play();
+                                    ResourceLoader.GetAudio("Click", "UI/").Play();
                                     for (int j = 0; j < _Waves.Count; j++)
                                     {
                                         if (_MonsterButton[j].Selected)

@@ -88,7 +88,7 @@ namespace FiveLineDefence.UIElements
         {
             if (_Sound)
             {
-                ResourceLoader.GetAudio(name, "UI/").CreateInstance().Play();
+                ResourceLoader.GetAudio(name, "UI/").Play();
             }
         }
     }
