@@ -43,7 +43,7 @@ namespace FiveLineDefence.Entities
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            _Sprite.Draw(spriteBatch, new(_Position.X, _Position.Y), false);
+            _Sprite.Draw(spriteBatch, _Position, false);
         }
         
         public int GetDamage()

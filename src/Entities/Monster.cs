@@ -80,8 +80,7 @@ namespace FiveLineDefence.Entities
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            bool flip = (!(this.Team == 1));
-            _Sprite.Draw(spriteBatch, new(_Position.X, _Position.Y), flip);
+            _Sprite.Draw(spriteBatch, _Position, Team != 1);
         }
 
         

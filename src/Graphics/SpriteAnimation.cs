@@ -16,7 +16,7 @@ namespace FiveLineDefence.Graphics
         public int RowCount { get; set; }
         public int ColumnCount { get; set; }
         public int SpriteCount { get => this.RowCount * this.ColumnCount; }
-        public double TotalDuration { get => (double) this.SpriteCount / this.Fps; }
+        public double TotalDuration { get => this.SpriteCount / this.Fps; }
         public int SpriteWidth { get; set; }
         public int SpriteHeight { get; set; }
         public int CurrentOffsetX { get => (int) (this.PlaybackTime * this.Fps % this.ColumnCount); }
@@ -61,8 +61,8 @@ namespace FiveLineDefence.Graphics
             if (this.Ratio != 0) {
                 destRectangle.Width = (int)(destRectangle.Height * this.Ratio);
             }
-            if (!flip) { spriteBatch.Draw(this.Texture, destRectangle, this.Rectangle, Microsoft.Xna.Framework.Color.White); }
-            else { spriteBatch.Draw(this.Texture, destRectangle, this.Rectangle, Microsoft.Xna.Framework.Color.White, 0.0f, new(0, 0), SpriteEffects.FlipHorizontally, 0.0f); }
+            if (!flip) { spriteBatch.Draw(this.Texture, destRectangle, this.Rectangle, Color.White); }
+            else { spriteBatch.Draw(this.Texture, destRectangle, this.Rectangle, Color.White, 0.0f, Vector2.Zero, SpriteEffects.FlipHorizontally, 0.0f); }
         }
         public void Play() {
             this.State = AnimationState.Playing;

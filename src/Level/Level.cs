@@ -243,8 +243,7 @@ namespace FiveLineDefence.Level
                 {
                     for (int i = 0; i < _LaneTexture.Length; i++)
                     {
-                        Rectangle _rectangle = _Lanes[i];
-                        if (_rectangle.Contains(Mouse.GetState().Position))
+                        if (_Lanes[i].Contains(Mouse.GetState().Position))
                         {
                             _LaneTexture[i].SetData(new[] { Color.Gold });
                             if (Mouse.GetState().LeftButton == ButtonState.Pressed)
