@@ -55,7 +55,7 @@ namespace FiveLineDefence.Level
         /// <summary>
         /// Variable counts the amount of monster hits. After 5 hits the 'killed' sound effect is played.
         /// </summary>
-        private int _Togglehits;
+        private int _HitCount;
 
         /// <summary>
         /// Initializes every list, the towers and their healts.
@@ -82,7 +82,7 @@ namespace FiveLineDefence.Level
             TowerOneHealth = 300;
             TowerTwoHealth = 300;
 
-            _Togglehits = 0;
+            _HitCount = 0;
         }
 
         /// <summary>
@@ -119,13 +119,13 @@ namespace FiveLineDefence.Level
         {
             // The counter cycles every five hits: the first is silent, the second to fourth play
             // Hit, and the fifth plays Grunt and resets the count.
-            _Togglehits++;
-            if(_Togglehits > 4)
+            _HitCount++;
+            if(_HitCount > 4)
             {
                 ResourceLoader.GetAudio("Grunt", "Game/").Play();
-                _Togglehits = 0;
+                _HitCount = 0;
             }
-            else if(_Togglehits > 1)
+            else if(_HitCount > 1)
             {
                 ResourceLoader.GetAudio("Hit", "Game/").Play();
             }

@@ -351,8 +351,8 @@ namespace FiveLineDefence.Level
                 for (int i = 0; i < _Waves.Count; i++)
                 {
                     // The cost turns red while the player cannot afford the wave.
-                    Color _c = _MonsterButtonCost[i] <= Points ? Color.White : Color.Red;
-                    spriteBatch.DrawString(ResourceLoader.GetFont("Arial14"), "Cost: " + _MonsterButtonCost[i].ToString(), new Vector2(_MonsterButton[i]._Rectangle.X + 30, _MonsterButton[i]._Rectangle.Y - 20), _c);
+                    Color costColor = _MonsterButtonCost[i] <= Points ? Color.White : Color.Red;
+                    spriteBatch.DrawString(ResourceLoader.GetFont("Arial14"), "Cost: " + _MonsterButtonCost[i].ToString(), new Vector2(_MonsterButton[i]._Rectangle.X + 30, _MonsterButton[i]._Rectangle.Y - 20), costColor);
                 }
                 spriteBatch.DrawString(ResourceLoader.GetFont("Ebrima18"), "POINTS: " + Points, new Vector2(940, 40), Color.White);
             }
